@@ -66,9 +66,9 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
         // Waits one frame so the first layout is built before the tutorial is marked as ready.
         yield return new WaitForEndOfFrame();
 
-        if (QuestManager.Instance != null)
+        if (QuestSystem.QuestManager.Instance != null)
         {
-            QuestManager.Instance.IsReadyTutorial = true;
+            QuestSystem.QuestManager.Instance.IsReadyTutorial = true;
         }
     }
 
@@ -99,10 +99,10 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
             // The car definition comes from the game database by the GameManager's current car ID,
             // while the saved level indices come from ProfileData.CurrentCar. Both have to refer
             // to the same car.
-            Automobile currentCar = GameData.Instance.GameDataBase.GetCarByID(Singleton<GameManager>.Instance.CurrentCar.CarId);
+            Automobile currentCar = GameData.Instance.GameDataBase.GetCarById(Singleton<GameManager>.Instance.CurrentCar.CarId);
             switch (detail.type)
             {
-                case TypeDetail.MOTOR:
+                case TypeDetail.Motor:
                     // maxDetailLevel is a field that gets overwritten for every part in the loop.
                     // After the loop it holds the value for the last entry of Detail_UI, not for
                     // the selected part. A part list with no entries gives -1, and the indexing
@@ -116,10 +116,10 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
                     // Clamping again here has no effect, because indexLvl is already clamped into
                     // range.
                     index = Mathf.Clamp(indexLvl, 0, maxDetailLevel);
-                    secondsBeforeUpgrade = currentCar.Motor[index].secondsBeforeUpgrade;
+                    secondsBeforeUpgrade = currentCar.Motor[index].SecondsBeforeUpgrade;
                     break;
 
-                case TypeDetail.SUSPENSION:
+                case TypeDetail.Suspension:
                     maxDetailLevel = currentCar.Suspension.Count - 1;
                     indexLvl       = Mathf.Clamp(Data.IndexLevelSuspension, 0, maxDetailLevel);
                     if (j == currentChoiseDetailIndex)
@@ -127,10 +127,10 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
                         textUpgrade = Localizator.Get("susponsion_level");
                     }
                     index = Mathf.Clamp(indexLvl, 0, maxDetailLevel);
-                    secondsBeforeUpgrade = currentCar.Suspension[index].secondsBeforeUpgrade;
+                    secondsBeforeUpgrade = currentCar.Suspension[index].SecondsBeforeUpgrade;
                     break;
 
-                case TypeDetail.WHEELS:
+                case TypeDetail.Wheels:
                     maxDetailLevel = currentCar.Wheels.Count - 1;
                     indexLvl       = Mathf.Clamp(Data.IndexLevelWheels, 0, maxDetailLevel);
                     if (j == currentChoiseDetailIndex)
@@ -138,10 +138,10 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
                         textUpgrade = Localizator.Get("wheels_level");
                     }
                     index = Mathf.Clamp(indexLvl, 0, maxDetailLevel);
-                    secondsBeforeUpgrade = currentCar.Wheels[index].secondsBeforeUpgrade;
+                    secondsBeforeUpgrade = currentCar.Wheels[index].SecondsBeforeUpgrade;
                     break;
 
-                case TypeDetail.MASS:
+                case TypeDetail.Mass:
                     maxDetailLevel = currentCar.Mass.Count - 1;
                     indexLvl       = Mathf.Clamp(Data.IndexLevelMass, 0, maxDetailLevel);
                     if (j == currentChoiseDetailIndex)
@@ -149,10 +149,10 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
                         textUpgrade = Localizator.Get("mass_level");
                     }
                     index = Mathf.Clamp(indexLvl, 0, maxDetailLevel);
-                    secondsBeforeUpgrade = currentCar.Mass[index].secondsBeforeUpgrade;
+                    secondsBeforeUpgrade = currentCar.Mass[index].SecondsBeforeUpgrade;
                     break;
 
-                case TypeDetail.TURBO:
+                case TypeDetail.Turbo:
                     maxDetailLevel = currentCar.Turbo.Count - 1;
                     indexLvl       = Mathf.Clamp(Data.IndexLevelTurbo, 0, maxDetailLevel);
                     if (j == currentChoiseDetailIndex)
@@ -160,7 +160,7 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
                         textUpgrade = Localizator.Get("turbo_level");
                     }
                     index = Mathf.Clamp(indexLvl, 0, maxDetailLevel);
-                    secondsBeforeUpgrade = currentCar.Turbo[index].secondsBeforeUpgrade;
+                    secondsBeforeUpgrade = currentCar.Turbo[index].SecondsBeforeUpgrade;
                     break;
             }
 
@@ -272,14 +272,14 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
         var tempMaxSpeed  = currentChoiseDetail.MaxSpeed;
         var tempSuspesion = currentChoiseDetail.Suspension;
 var tempMass      = currentChoiseDetail.mass;
-        CoinImage.sprite   = typeMoney == MoneyType.GOLD ? BuyManager.Instance.InGameMoney : BuyManager.Instance.PriceMoney;
+        CoinImage.sprite   = typeMoney == MoneyType.Gold ? BuyManager.Instance.InGameMoney : BuyManager.Instance.PriceMoney;
         // priceCount is already a string, so the numeric format is not applied and the price shows
         // as plain text.
         PriceText.text     = string.Format("{0:### ### ###}", priceCount);
 
         // Preview sliders show the current stats plus the gain from the selected part's next
         // level.
-        StatsBar.TempAcselerateSlider.value = tempAcseler  + Singleton<GameManager>.Instance.CurrentCar.Acseleration;
+        StatsBar.TempAcselerateSlider.value = tempAcseler  + Singleton<GameManager>.Instance.CurrentCar.Acceleration;
         StatsBar.TempMaxSpeedSlider.value   = tempMaxSpeed + Singleton<GameManager>.Instance.CurrentCar.MaxSpeed;
         StatsBar.TempClutchSlider.value     = tempSuspesion + Singleton<GameManager>.Instance.CurrentCar.Clutch;
         StatsBar.TempStarsText.text         = $"{currentStars + ProfileData.CurrentCar.Stars:0.00}";
@@ -290,7 +290,7 @@ var tempMass      = currentChoiseDetail.mass;
         Automobile current = ProfileData.CurrentAuto;
         // Each gain is shown as a percentage of 30% of the car's base stat. Example: a gain of 6
         // on a base of 100 gives 6 / 30 * 100 = +20%. A base of zero divides by zero.
-        int        tempAllAcceleration  =  Mathf.RoundToInt(tempAcseler / (current.Acseleration * 0.3f) * 100);
+        int        tempAllAcceleration  =  Mathf.RoundToInt(tempAcseler / (current.Acceleration * 0.3f) * 100);
         int        tempAllMaxSpeed      = Mathf.RoundToInt(tempMaxSpeed / (current.MaxSpeed * 0.3f) * 100);
         int        tempAllClutch        =  Mathf.RoundToInt(tempSuspesion / (current.Clutch * 0.3f) * 100);
 
@@ -305,21 +305,21 @@ var tempMass      = currentChoiseDetail.mass;
     {
         switch (detailType)
         {
-            case TypeDetail.MOTOR:
+            case TypeDetail.Motor:
                 // Each level index goes up by one but never passes maxLvl. Flags the stars for
                 // recalculation.
                 Data.IndexLevelMotor += Data.IndexLevelMotor < maxLvl ? 1 : 0;
                 break;
-            case TypeDetail.SUSPENSION:
+            case TypeDetail.Suspension:
                 Data.IndexLevelSuspension += Data.IndexLevelSuspension < maxLvl ? 1 : 0;
                 break;
-            case TypeDetail.WHEELS:
+            case TypeDetail.Wheels:
                 Data.IndexLevelWheels += Data.IndexLevelWheels < maxLvl ? 1 : 0;
                 break;
-            case TypeDetail.MASS:
+            case TypeDetail.Mass:
                 Data.IndexLevelMass += Data.IndexLevelMass < maxLvl ? 1 : 0;
                 break;
-            case TypeDetail.TURBO:
+            case TypeDetail.Turbo:
                 Data.IndexLevelTurbo += Data.IndexLevelTurbo < maxLvl ? 1 : 0;
                 break;
         }
@@ -336,7 +336,7 @@ var tempMass      = currentChoiseDetail.mass;
             case PurchaseType.Upgrade:
                 // The money check runs first so that Purchase is called only when the player can
                 // pay.
-                if (currentChoiseDetail != null && Singleton<GameManager>.Instance.CheckMoney(currentChoiseDetail.PriceCount, currentChoiseDetail.MoneyType, true))
+                if (currentChoiseDetail != null && Singleton<GameManager>.Instance.CheckMoney(currentChoiseDetail, true))
                 {
                     Purchase(currentChoiseDetail.PriceCount, currentChoiseDetail.MoneyType, MoneySource.Upgrade);
                 }
@@ -362,7 +362,7 @@ var tempMass      = currentChoiseDetail.mass;
         {
             // Gold upgrades go straight to the purchase, and any other currency asks for
             // confirmation first.
-            if (currentChoiseDetail.MoneyType == MoneyType.GOLD)
+            if (currentChoiseDetail.MoneyType == MoneyType.Gold)
             {
                 onClick_yes();
             }
@@ -379,11 +379,11 @@ var tempMass      = currentChoiseDetail.mass;
         // During the tutorial no money is charged, but the upgrade still gets applied.
         if (!Singleton<GameManager>.Instance.IsActiveTutorial)
         {
-            if (!Profile.SpendMoney(price, typeMoney, source))
+            if (!Profile.SpendMoney(new Price(price, typeMoney), source))
             {
                 // If spending fails, the not-enough-money screen always opens for gold, whatever
                 // currency the upgrade uses.
-                NotEnoughMoneyUI.Show(MoneyType.GOLD);
+                NotEnoughMoneyUI.Show(MoneyType.Gold);
                 return;
             }
         }
@@ -416,7 +416,7 @@ var tempMass      = currentChoiseDetail.mass;
         // level checks.
         if (current.RentType == RentType.FULL)
         {
-            StatsBar.AcselerateSlider.value = Singleton<GameManager>.Instance.CurrentCar.Acseleration;
+            StatsBar.AcselerateSlider.value = Singleton<GameManager>.Instance.CurrentCar.Acceleration;
             StatsBar.MaxSpeedSlider.value   = Singleton<GameManager>.Instance.CurrentCar.MaxSpeed;
             StatsBar.ClutchSlider.value     = Singleton<GameManager>.Instance.CurrentCar.Clutch;
             StatsBar.StarsText.text         = $"{current.Stars:0.00}";
@@ -436,7 +436,7 @@ var tempMass      = currentChoiseDetail.mass;
             StatsBar.SetStatus(string.Empty, 0);
         }
 
-        StatsBar.AcselerateSlider.value = current.Acseleration;
+        StatsBar.AcselerateSlider.value = current.Acceleration;
         StatsBar.MaxSpeedSlider.value   = current.MaxSpeed;
         StatsBar.ClutchSlider.value     = current.Clutch;
         StatsBar.StarsText.text         = $"{current.Stars:0.00}";

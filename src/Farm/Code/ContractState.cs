@@ -1,0 +1,6 @@
+namespace Farm.Code {
+	public enum ContractState {
+		InProgress,
+		Completed
+	}
+}

@@ -1,0 +1,4 @@
+public enum MoneySource {
+	Unknown,
+	Upgrade
+}

@@ -1,0 +1,5 @@
+public enum RentType {
+	FULL,
+	RENT,
+	NONE
+}

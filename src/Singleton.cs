@@ -1,0 +1,15 @@
+/// <summary>
+/// The one instance of T, made on first use.
+/// </summary>
+public static class Singleton<T> where T : class, new() {
+	static T instance;
+
+	public static T Instance {
+		get {
+			if (instance == null) {
+				instance = new T();
+			}
+			return instance;
+		}
+	}
+}

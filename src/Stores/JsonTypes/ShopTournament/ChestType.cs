@@ -1,0 +1,6 @@
+namespace Stores.JsonTypes.ShopTournament {
+	public enum ChestType {
+		General,
+		Premium
+	}
+}

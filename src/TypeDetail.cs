@@ -1,0 +1,7 @@
+public enum TypeDetail {
+	Motor,
+	Suspension,
+	Wheels,
+	Mass,
+	Turbo
+}

@@ -1,0 +1,8 @@
+public enum TypeGame {
+	DRIFT,
+	TIME,
+	BET_TIME,
+	BET_DRIFT,
+	TRAINING_DRIFT,
+	TRAINING_TIME
+}

@@ -1,0 +1,13 @@
+// Engine stand-in: a plain replacement of Unity's Vector2, not the engine itself.
+namespace UnityEngine {
+	public struct Vector2 {
+		public float x, y;
+
+		public Vector2(float x, float y) {
+			this.x = x;
+			this.y = y;
+		}
+
+		public static Vector2 zero { get { return new Vector2(0, 0); } }
+	}
+}
