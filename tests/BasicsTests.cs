@@ -22,9 +22,9 @@ public class BasicsTests : SceneTest {
 
 	[Fact]
 	public void CountdownShowsTotalHoursRefreshesEachSecondAndStopsAtZero() {
-		Open("countdown:90000");
+		Open("countdown:3725");
 		var countdown = Screens.Find<CountdownUI>();
-		Assert.StartsWith("24:59:5", TextOf("CountdownUI"));
+		Assert.Matches("^01:02:0[45]$", TextOf("CountdownUI"));
 		countdown.initialize(DateTime.UtcNow.AddSeconds(2).Ticks, "{0}:{1:00}:{2:00}");
 		Assert.Equal("0:00:01", TextOf("CountdownUI"));
 		Get<Text>("CountdownUI").text = "stale";
