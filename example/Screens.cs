@@ -36,7 +36,10 @@ public static class Screens {
 			});
 			break;
 		case "upgrade":
-			Open(c => Upgrade<UpgradeUi>(c));
+			Open(c => {
+				Upgrade<UpgradeUi>(c);
+				Chests(c);
+			});
 			break;
 		case "track":
 			Regulation.Instance.TypeGame = p.Length > 2 ? (TypeGame) Enum.Parse(typeof(TypeGame), p[2]) : TypeGame.DRIFT;

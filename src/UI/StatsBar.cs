@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace UI {
 	/// <summary>
 	/// The car's stats and stars, with a preview of what the chosen upgrade adds, and a status
-	/// line.
+	/// line for each style: plain, rent, owned or level, locked.
 	/// </summary>
 	public class StatsBar : MonoBehaviour {
 		public enum TypeCarParams {
@@ -13,12 +13,7 @@ namespace UI {
 			CLUTCH
 		}
 
-		/// <summary>
-		/// Status colours by style: plain, rent, owned, locked.
-		/// </summary>
-		static readonly Color[] statusColors = { Color.white, new Color(1f, 0.8f, 0f), new Color(0.2f, 0.8f, 0.3f), new Color(1f, 0f, 0.2f) };
-
-		public Text Status;
+		public Text[] Status;
 		public Text StarsText;
 		public Text TempStarsText;
 		public Text AccelerationValue;
@@ -36,8 +31,7 @@ namespace UI {
 		public Slider TempClutchSlider;
 
 		public void SetStatus(string text, int style) {
-			Status.text = text;
-			Status.color = statusColors[style];
+			Status[style].text = text;
 		}
 
 		/// <summary>
