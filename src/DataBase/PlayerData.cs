@@ -57,14 +57,17 @@ namespace DataBase {
 			return true;
 		}
 
+		static int valueOf<T>(Dictionary<T, int> values, T key, int otherwise = 0) {
+			int value;
+			return values.TryGetValue(key, out value) ? value : otherwise;
+		}
+
 		public int GetDetailByCar(int carId) {
-			int count;
-			return Details.TryGetValue(carId, out count) ? count : 0;
+			return valueOf(Details, carId);
 		}
 
 		public int GetChestsNumber(ChestType type) {
-			int count;
-			return Chests.TryGetValue(type, out count) ? count : 0;
+			return valueOf(Chests, type);
 		}
 
 		public void AddChests(ChestType type, int count) {
@@ -85,16 +88,14 @@ namespace DataBase {
 		}
 
 		public int getTrackLevel(int traceId) {
-			int level;
-			return TrackLevels.TryGetValue(traceId, out level) ? level : 0;
+			return valueOf(TrackLevels, traceId);
 		}
 
 		/// <summary>
 		/// -1 while the track has no result at its level.
 		/// </summary>
 		public int getTrackBestResult(int traceId) {
-			int place;
-			return TrackBestResults.TryGetValue(traceId, out place) ? place : -1;
+			return valueOf(TrackBestResults, traceId, -1);
 		}
 
 		public bool isTrackUpgradable(int traceId) {

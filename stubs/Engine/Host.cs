@@ -310,7 +310,7 @@ namespace UnityEngine {
 
 		static void Fill(object target, Transform owner, int arrayLength, int depth, string prefix) {
 			foreach (FieldInfo f in Fields(target.GetType())) {
-				bool serialized = f.IsPublic ? !f.IsNotSerialized : f.IsDefined(typeof(SerializeField), false);
+				bool serialized = f.IsPublic ? !f.IsDefined(typeof(NonSerializedAttribute), false) : f.IsDefined(typeof(SerializeField), false);
 				object value = f.GetValue(target);
 				var array = value as Array;
 				if (!serialized || f.IsInitOnly || (value != null && (array == null || array.Length > 0))) {
