@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -24,6 +25,7 @@ public static class Screens {
 	public static void Open(string screen) {
 		string[] p = screen.Split(':');
 		Func<int, int, int> arg = (i, otherwise) => p.Length > i ? int.Parse(p[i]) : otherwise;
+		Func<int, float> number = i => p.Length > i ? float.Parse(p[i], CultureInfo.InvariantCulture) : 0;
 		switch (p[0]) {
 		case "chests":
 			Open(c => Chests(c));
@@ -78,9 +80,9 @@ public static class Screens {
 		case "slider":
 			Open(c => {
 				var slider = Add<CustomSlider>(c);
-				slider.value = arg(1, 0);
+				slider.value = number(1);
 				slider.SubSlider = p.Length > 2;
-				slider.SubValue = arg(2, 0);
+				slider.SubValue = number(2);
 				foreach (Image ear in new[] { slider.L_fillEar, slider.R_fillEar, slider.Sub_L_fillEar, slider.Sub_R_fillEar, slider.Sub_L_fillEarRed, slider.Sub_R_fillEarRed }) {
 					ear.gameObject.SetActive(false);
 				}
@@ -189,6 +191,11 @@ public static class Screens {
 		var countdown = Host.Get<CountdownUI>(screen, current ? "_timerField" : "timerField");
 		countdown.gameObject.SetActive(false);
 		countdown.transform.parent.SetParent(Host.Get<GameObject>(screen, current ? "TimerPanel" : "timerPanel").transform, false);
+		if (current) {
+			// The price boxes: one for a price in details, one for a price in money.
+			Group(screen, "DetailsContainer", "DetailsNotEnough", "DetailsPurchase", "DetailsCountField", "DetailsCarIcon");
+			Group(screen, "MoneyContainer", "PriceText");
+		}
 		var slots = (Array) Host.Get<object>(screen, typeof(T) == typeof(UpgradeUi) ? "DetailUi" : "Detail_UI");
 		for (int i = 0; i < slots.Length; i++) {
 			object slot = slots.GetValue(i);
