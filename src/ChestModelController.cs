@@ -1,11 +1,13 @@
+using DataBase;
 using Stores.JsonTypes.ShopTournament;
 using UnityEngine;
 
 /// <summary>
-/// Renderer stand-in: the 3D chest and its three cards are not drawn here. It keeps what the popup
-/// asks of them: the chest shown, which reward lies under each card, the cards' places on the
-/// screen, and an opening that ends after OpeningSeconds or when it is skipped. A card is taken
-/// with TakeCard, as a tap on it would.
+/// The chest and its three cards. Their 3D drawing is not done here (a renderer stand-in); this
+/// keeps what the popup asks of them: the chest shown, which reward lies under each card, the
+/// cards' places on the screen, and an opening that ends after OpeningSeconds or when it is
+/// skipped. A card is taken with TakeCard, as a tap on it would: it pays for the card and gives
+/// its reward.
 /// </summary>
 public static class ChestModelController {
 	const float OpeningSeconds = 3f;
@@ -77,6 +79,22 @@ public static class ChestModelController {
 		if (!ChestsPopup.CanTakeCards || Chest == null || takenCards[card]) {
 			return;
 		}
+		// The first card is free; each later one costs the price that the popup shows on it.
+		PlayerData profile = ProfileData.Instance.PlayerData;
+		Price price = takenCount > 0 ? Chest.CardsPrices[takenCount - 1] : null;
+		if (price != null && !profile.SpendMoney(price, MoneySource.Unknown)) {
+			NotEnoughMoneyUI.Show(price.MoneyType);
+			return;
+		}
+		Reward reward = Chest.TakenRewards[cardsOrder[card]];
+		if (reward.Type == GiftType.Detail) {
+			profile.Details[reward.SubIndex] = profile.GetDetailByCar(reward.SubIndex) + reward.Value;
+		} else if (reward.SubIndex == 0) {
+			profile.Gold += reward.Value;
+		} else {
+			profile.InGameMoney += reward.Value;
+		}
+		JsonManager.Serialize(true);
 		takenCards[card] = true;
 		takenCount++;
 		ChestsPopup.HideChooseCardTip();

@@ -99,6 +99,13 @@ public class ChestsTests : SceneTest {
 	public void TakingCardsShowsTheNextPriceAndTheChoiceThenOpenMore() {
 		Profile.AddChests(ChestType.Premium, 1);
 		Open("chests", 1);
+		// One reward of each kind, so that the profile tells which card gave what.
+		ChestModelController.Chest.TakenRewards = new[] {
+			new ChestReward { Type = GiftType.Money, SubIndex = 0, Value = 1 },
+			new ChestReward { Type = GiftType.Money, SubIndex = 1, Value = 10 },
+			new ChestReward { Type = GiftType.Detail, SubIndex = 2, Value = 100 },
+		};
+		Func<int[]> gifts = () => new[] { Profile.Gold - 50, Profile.InGameMoney - 2000, Profile.GetDetailByCar(2) };
 		ChestModelController.TakeCard(0);
 		Assert.Equal(0, Host.Get<Text[]>(Popup, "YourChose").Count(t => t.gameObject.activeSelf));
 		Assert.False(Shown("chooseCard"));
@@ -107,6 +114,8 @@ public class ChestsTests : SceneTest {
 		Assert.True(ChestsPopup.CanTakeCards && Shown("chooseCard") && !Shown("skipAnimationButton"));
 		ChestModelController.TakeCard(1);
 		Assert.False(ChestsPopup.CanTakeCards || Shown("chooseCard"));
+		Assert.Single(gifts(), g => g != 0);
+		Assert.Contains(gifts().Sum(), new[] { 1, 10, 100 });
 		Host.Run(1);
 		Assert.True(Shown("YourChose[1]") && !Shown("YourChose[0]"));
 		Assert.Equal("5", TextOf("CardsPrices[0]"));
@@ -115,10 +124,24 @@ public class ChestsTests : SceneTest {
 		Assert.False(Shown("OpenMoreGold"));
 		Host.Run(0.6f);
 		Assert.True(ChestsPopup.CanTakeCards && Shown("OpenMoreGold") && Shown("backButton") && !Shown("OpenMoreSilver"));
+		int[] first = gifts();
 		ChestModelController.TakeCard(0);
 		Host.Run(1);
 		Assert.Equal("10", TextOf("CardsPrices[2]"));
 		Assert.False(Shown("CardsPrices[0]"));
+		int[] both = gifts();
+		both[0] += 5;
+		Assert.Equal(2, both.Count(g => g != 0));
+		Assert.Contains(both.Sum() - first.Sum(), new[] { 1, 10, 100 });
+		ProfileData.Load();
+		Assert.Equal(Profile.Gold - 50 + 5, both[0]);
+		Profile.Gold = 9;
+		Host.Run(1);
+		ChestModelController.TakeCard(2);
+		Host.Run(1);
+		Assert.Equal("Not enough gold", TextOf("message"));
+		Assert.Equal(new[] { 9 - 50, both[1], both[2] }, gifts());
+		Assert.False(Shown("YourChose[2]"));
 	}
 
 	[Fact]
