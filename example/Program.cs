@@ -20,7 +20,7 @@ public static class Program {
 		}
 		Screens.Open(args[0]);
 		Run(args[0]);
-		foreach (string call in args.Skip(1).Where(a => Screens.StaticField(a) == null)) {
+		foreach (string call in args.Skip(1).Where(a => !fields.Contains(a))) {
 			Screens.Press(call);
 			Run(call);
 		}

@@ -196,7 +196,7 @@ public static class Screens {
 			Group(screen, "DetailsContainer", "DetailsNotEnough", "DetailsPurchase", "DetailsCountField", "DetailsCarIcon");
 			Group(screen, "MoneyContainer", "PriceText");
 		}
-		var slots = (Array) Host.Get<object>(screen, typeof(T) == typeof(UpgradeUi) ? "DetailUi" : "Detail_UI");
+		var slots = (Array) Host.Get<object>(screen, current ? "DetailUi" : "Detail_UI");
 		for (int i = 0; i < slots.Length; i++) {
 			object slot = slots.GetValue(i);
 			Host.Set(slot, "type", (TypeDetail) i);
