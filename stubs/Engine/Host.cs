@@ -167,7 +167,8 @@ namespace UnityEngine {
 
 		/// <summary>Sends Awake and OnEnable, or OnDisable, down a tree whose state has just changed.</summary>
 		internal static void Activate(GameObject go, bool on) {
-			foreach (GameObject o in Tree(go, true).ToList()) {
+			// The object itself, which may have just been made inactive, and the active ones below it.
+			foreach (GameObject o in new[] { go }.Concat(go.transform.children.SelectMany(c => Tree(c.gameObject, true))).ToList()) {
 				foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToList()) {
 					if (on && o.activeInHierarchy) {
 						if (!b.awoken) {
