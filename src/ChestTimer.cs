@@ -35,7 +35,7 @@ public class ChestTimer : MonoBehaviour {
 		while (true) {
 			if (ChestsPopup.ServerTime != -1) {
 				long prevTime = ProfileData.Instance.PlayerData.prevFreeCaseTime;
-				long timeSinseSync = (long) (Time.time - ChestsPopup.FromUnityTime)*1000;
+				long timeSinseSync = (long) ((Time.time - ChestsPopup.FromUnityTime)*1000);
 				long secondsFromLastLogCycle = prevTime + GameData.Instance.GameDataBase.FreeChestEachNSeconds*1000 - (ChestsPopup.ServerTime + timeSinseSync);
 				if (secondsFromLastLogCycle > 0) {
 					System.DateTime endTime = System.DateTime.Now.AddSeconds(secondsFromLastLogCycle/1000);

@@ -303,9 +303,7 @@ public class ChestsPopup : MonoBehaviour {
 				advButtonContainer.SetActive(true);
 
 				long prevTime = ProfileData.Instance.PlayerData.prevFreeCaseTime;
-				// The cast to long happens before the multiply, so the elapsed time is truncated
-				// to whole seconds and then scaled to ms.
-				long timeSinseSync = (long) (Time.time - FromUnityTime)*1000;
+				long timeSinseSync = (long) ((Time.time - FromUnityTime)*1000);
 				long secondsFromLastLogCycle = prevTime + GameData.Instance.GameDataBase.FreeChestEachNSeconds*1000 - (ServerTime + timeSinseSync);
 				if (secondsFromLastLogCycle > 0) {
 					// Hours in the label wrap past 24, because TimeSpan.Hours leaves out whole
@@ -536,7 +534,7 @@ public class ChestsPopup : MonoBehaviour {
 		}
 
 		// Saves the cooldown start in server milliseconds and writes the profile immediately.
-		long timeSinseSync = (long) (Time.time - FromUnityTime) * 1000;
+		long timeSinseSync = (long) ((Time.time - FromUnityTime) * 1000);
 		ProfileData.Instance.PlayerData.prevFreeCaseTime = ServerTime + timeSinseSync;
 
 		JsonManager.Serialize(true); 

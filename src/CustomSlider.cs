@@ -34,9 +34,7 @@ public class CustomSlider : Slider {
 
     void LateUpdate() {
         if (!IsActiveEars) {
-            if (value == 0) {
-                return;
-            } else {
+            if (value != 0) {
                 IsActiveEars = true;
                 L_fillEar.gameObject.SetActive(IsActiveEars);
                 R_fillEar.gameObject.SetActive(IsActiveEars);

@@ -100,7 +100,7 @@ public class TraceContainerUI : MonoBehaviour
             }
             else
             {
-                NotEnoughMoneyUI.Show(MoneyType.Gold);
+                NotEnoughMoneyUI.Show(price.MoneyType);
             }
         }
         else

@@ -137,14 +137,13 @@ public class UpgradeUi : MonoBehaviour
     }
 
     /// <summary>
-    /// The detail is chosen before the upgrade event is subscribed. The tutorial is flagged as
-    /// ready one frame later, after the UI has been laid out.
+    /// The tutorial is flagged as ready one frame after the detail is chosen, after the UI has
+    /// been laid out.
     /// </summary>
     IEnumerator Start()
     {
         // Updating current detail
         ChoiseDetail(_currentChoiseDetailIndex);
-        UpgrateTimersManager.onCarUpgraded += UpdateUi;
 
         yield return new WaitForEndOfFrame();
 
@@ -156,9 +155,14 @@ public class UpgradeUi : MonoBehaviour
     }
 
     /// <summary>
-    /// Unsubscribes on disable, but subscribes again only in Start, so a screen that is re-enabled
-    /// no longer receives onCarUpgraded.
+    /// Subscribes on every enable and unsubscribes on disable, so a re-enabled screen still
+    /// receives onCarUpgraded.
     /// </summary>
+    void OnEnable()
+    {
+        UpgrateTimersManager.onCarUpgraded += UpdateUi;
+    }
+
     void OnDisable()
     {
         UpgrateTimersManager.onCarUpgraded -= UpdateUi;
@@ -365,7 +369,7 @@ public class UpgradeUi : MonoBehaviour
     // Getting information about that car upgrade is analysing
     private void UpdateCurrentDetail()
     {
-        string price = _currentChoiseDetail.PriceCount.ToString();
+        int price = _currentChoiseDetail.PriceCount;
         float dStars = _currentChoiseDetail.Stars;
         float dAcceleretion = _currentChoiseDetail.Accelerate;
         float dMaxSpeed = _currentChoiseDetail.MaxSpeed;
@@ -384,7 +388,6 @@ public class UpgradeUi : MonoBehaviour
         }
         else
         {
-            // price is already a string, so the numeric pattern does not group its digits.
             PriceText.text = string.Format("{0:### ### ###}", price);
         }
 
@@ -554,8 +557,8 @@ public class UpgradeUi : MonoBehaviour
     }
 
     /// <summary>
-    /// For a fully owned car, this sets the stars and the purchased status, then returns early
-    /// without refreshing the three stat values.
+    /// For a fully owned car, this sets the stars and the purchased status, then refreshes the
+    /// three stat values as for any other car.
     /// </summary>
     private void AcceptAction()
     {
@@ -571,7 +574,7 @@ public class UpgradeUi : MonoBehaviour
             case RentType.FULL:
                 StatsBar.StarsText.text = string.Format("{0:0.00}", recieveAuto.Stars);
                 StatsBar.SetStatus(Localizator.Get("car_is_purchased"), 2);
-                return;
+                break;
             case RentType.RENT:
                 StatsBar.SetStatus(string.Format(Localizator.Get("rent_current"), recieveAuto.MaxIndexRent - recieveAuto.CurrentIndexRent),
                     1);

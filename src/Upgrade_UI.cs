@@ -59,9 +59,6 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
     IEnumerator Start()                        
     {
         ChoiseDetail(currentChoiseDetailIndex);
-        // Subscribed in Start but removed in OnDisable. If the object is enabled again, it does
-        // not subscribe again until the next Start.
-        UpgrateTimersManager.onCarUpgraded += updateUI;
         
         // Waits one frame so the first layout is built before the tutorial is marked as ready.
         yield return new WaitForEndOfFrame();
@@ -70,6 +67,13 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
         {
             QuestSystem.QuestManager.Instance.IsReadyTutorial = true;
         }
+    }
+
+    // Subscribed on every enable and removed in OnDisable, so an object enabled again still
+    // refreshes when an upgrade ends.
+    void OnEnable()
+    {
+        UpgrateTimersManager.onCarUpgraded += updateUI;
     }
 
     void OnDisable()
@@ -265,7 +269,7 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
 
     private void updateCurrentDetail()
     {
-        var priceCount    = currentChoiseDetail.PriceCount.ToString();
+        var priceCount    = currentChoiseDetail.PriceCount;
         var typeMoney     = currentChoiseDetail.MoneyType;
         var currentStars  = currentChoiseDetail.Stars;
         var tempAcseler   = currentChoiseDetail.Accelerate;
@@ -273,8 +277,6 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
         var tempSuspesion = currentChoiseDetail.Suspension;
 var tempMass      = currentChoiseDetail.mass;
         CoinImage.sprite   = typeMoney == MoneyType.Gold ? BuyManager.Instance.InGameMoney : BuyManager.Instance.PriceMoney;
-        // priceCount is already a string, so the numeric format is not applied and the price shows
-        // as plain text.
         PriceText.text     = string.Format("{0:### ### ###}", priceCount);
 
         // Preview sliders show the current stats plus the gain from the selected part's next

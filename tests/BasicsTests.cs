@@ -56,6 +56,12 @@ public class BasicsTests : SceneTest {
 		Host.Step(0.1f);
 		Assert.True(slider.L_fillEar.gameObject.activeSelf);
 		Assert.False(slider.Sub_L_fillEar.gameObject.activeSelf);
+		slider.value = 0;
+		Host.Step(0.1f);
+		slider.SubValue = -7;
+		Host.Step(0.1f);
+		Assert.True(slider.subSliderRed.gameObject.activeSelf && slider.Sub_L_fillEar.gameObject.activeSelf);
+		Assert.Equal(7, slider.subSliderRed.sizeDelta.x);
 	}
 
 	[Fact]

@@ -18,7 +18,7 @@ public class UpgradeTests : SceneTest {
 		Assert.Equal("Motor level 0 of 5", TextOf("Status[2]"));
 		Assert.Equal("Motor_0", Get<Image>("DetailUi[0].Detail").sprite.name);
 		Assert.Equal("UPGRADE_LEVEL_0", Get<Image>("DetailUi[4].Romb").sprite.name);
-		Assert.Equal("300", TextOf("PriceText"));
+		Assert.Equal("  300", TextOf("PriceText"));
 		Assert.Equal("00:10:00", TextOf("_chosenUpgradeTime"));
 		Assert.Equal("Upgrade", TextOf("_upgradeText"));
 		Assert.True(Shown("PanelPurchase") && Shown("MoneyContainer") && !Shown("DetailsContainer") && !Shown("TimerPanel") && !Shown("MaxUp"));
@@ -47,6 +47,7 @@ public class UpgradeTests : SceneTest {
 		Car.IndexLevelMotor = 7;
 		Screen.UpdateUi();
 		Assert.True(Shown("MaxUp") && !Shown("PanelPurchase") && !Shown("TempStats"));
+		Assert.Equal("57", TextOf("AccelerationValue"));
 	}
 
 	[Fact]
@@ -108,11 +109,13 @@ public class UpgradeTests : SceneTest {
 		Assert.Equal(1, Car.GetUpgradeSkipPrice(TypeDetail.Motor));
 		Host.Step(0.1f);
 		Assert.Equal(0, Car.IndexLevelMotor);
+		Screen.gameObject.SetActive(false);
+		Screen.gameObject.SetActive(true);
 		Car.UpgradeEnds[TypeDetail.Motor] = DateTime.UtcNow.Ticks;
 		Host.Step(0.1f);
 		Assert.Equal(1, Car.IndexLevelMotor);
 		Assert.False(Car.UpgradeIsRunning(TypeDetail.Motor));
-		Assert.Equal(("0.20", "1", "500"), (TextOf("StarsText"), TextOf("DetailUi[0].StarValue"), TextOf("PriceText")));
+		Assert.Equal(("0.20", "1", "  500"), (TextOf("StarsText"), TextOf("DetailUi[0].StarValue"), TextOf("PriceText")));
 		ProfileData.Load();
 		Assert.Equal(0.2f, Car.Stars, 3);
 	}
@@ -182,5 +185,11 @@ public class UpgradeTests : SceneTest {
 		Assert.Equal(1700, Profile.InGameMoney);
 		Assert.True(Car.UpgradeIsRunning(TypeDetail.Motor));
 		Assert.True(Shown("timerPanel"));
+		Upgrade_UI.Instance.gameObject.SetActive(false);
+		Upgrade_UI.Instance.gameObject.SetActive(true);
+		Car.UpgradeEnds[TypeDetail.Motor] = DateTime.UtcNow.Ticks;
+		Host.Step(0.1f);
+		Assert.Equal("1", TextOf("Detail_UI[0].StarValue"));
+		Assert.False(Shown("timerPanel"));
 	}
 }
