@@ -19,26 +19,26 @@ public class ChestTimer : MonoBehaviour {
 	/// </summary>
 	[SerializeField] GameObject[] switchObjects;
 
-	CanvasGroup cnvg;
+	CanvasGroup canvasGroup;
 
 	void Awake() {
-		cnvg = GetComponent<CanvasGroup>();
+		canvasGroup = GetComponent<CanvasGroup>();
 	}
 
 	void OnEnable() {
-		StartCoroutine(advButtonTimerRoutine());
+		StartCoroutine(timerRoutine());
 	}
 
 
 
-	IEnumerator advButtonTimerRoutine() {
+	IEnumerator timerRoutine() {
 		while (true) {
 			if (ChestsPopup.ServerTime != -1) {
 				long prevTime = ProfileData.Instance.PlayerData.prevFreeCaseTime;
 				long timeSinseSync = (long) ((Time.time - ChestsPopup.FromUnityTime)*1000);
-				long secondsFromLastLogCycle = prevTime + GameData.Instance.GameDataBase.FreeChestEachNSeconds*1000 - (ChestsPopup.ServerTime + timeSinseSync);
-				if (secondsFromLastLogCycle > 0) {
-					System.DateTime endTime = System.DateTime.Now.AddSeconds(secondsFromLastLogCycle/1000);
+				long millisecondsLeft = prevTime + GameData.Instance.GameDataBase.FreeChestEachNSeconds*1000 - (ChestsPopup.ServerTime + timeSinseSync);
+				if (millisecondsLeft > 0) {
+					System.DateTime endTime = System.DateTime.Now.AddSeconds(millisecondsLeft/1000);
 					System.TimeSpan timeSpan = endTime - System.DateTime.Now;
 
 					if (translationType == 0) {
@@ -76,11 +76,11 @@ public class ChestTimer : MonoBehaviour {
 				}
 				// A new fade starts on every tick that the alpha is off target, so fades can
 				// overlap while one is still running.
-				if (cnvg.alpha != targetAlpha) {
+				if (canvasGroup.alpha != targetAlpha) {
 					StartCoroutine(fadeInTimer());
 				}
 			} else {
-				cnvg.alpha = 0;
+				canvasGroup.alpha = 0;
 			}
 
 			yield return new WaitForSeconds(1);
@@ -94,10 +94,10 @@ public class ChestTimer : MonoBehaviour {
 	/// </summary>
 	IEnumerator fadeInTimer() {
 		float lerp = 0;
-		float startVal = cnvg.alpha;
+		float startVal = canvasGroup.alpha;
 		while (lerp < 1) {
 			lerp += Time.deltaTime;
-			cnvg.alpha = Mathf.Lerp(startVal, targetAlpha, lerp);
+			canvasGroup.alpha = Mathf.Lerp(startVal, targetAlpha, lerp);
 			yield return null;
 		}
 		yield break;

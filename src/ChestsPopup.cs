@@ -304,11 +304,11 @@ public class ChestsPopup : MonoBehaviour {
 
 				long prevTime = ProfileData.Instance.PlayerData.prevFreeCaseTime;
 				long timeSinseSync = (long) ((Time.time - FromUnityTime)*1000);
-				long secondsFromLastLogCycle = prevTime + GameData.Instance.GameDataBase.FreeChestEachNSeconds*1000 - (ServerTime + timeSinseSync);
-				if (secondsFromLastLogCycle > 0) {
+				long millisecondsLeft = prevTime + GameData.Instance.GameDataBase.FreeChestEachNSeconds*1000 - (ServerTime + timeSinseSync);
+				if (millisecondsLeft > 0) {
 					// Hours in the label wrap past 24, because TimeSpan.Hours leaves out whole
 					// days.
-					System.DateTime endTime = System.DateTime.Now.AddSeconds(secondsFromLastLogCycle/1000);
+					System.DateTime endTime = System.DateTime.Now.AddSeconds(millisecondsLeft/1000);
 					System.TimeSpan timeSpan = endTime - System.DateTime.Now;
 
 					advButton.interactable = false;

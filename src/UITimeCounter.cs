@@ -28,7 +28,7 @@ public class UITimeCounter : MonoBehaviour {
     public Text TimerText;
     private float startTime = 3f;
     public List<Rigidbody> rigidbodyCar;
-    private RCC_CarControllerV3 contrSpeed;
+    private RCC_CarControllerV3 carController;
     bool IsStarted { get { return Regulation.Instance.IsTimeStart; } set { Regulation.Instance.IsTimeStart = value; } }
 
     [SerializeField]
@@ -114,19 +114,19 @@ public class UITimeCounter : MonoBehaviour {
     /// </summary>
     public IEnumerator AnimStart()
     {
-        foreach(Rigidbody i in rigidbodyCar)
+        foreach(Rigidbody body in rigidbodyCar)
         {
             // Only X/Z position and Y rotation are frozen, so the cars can still settle vertically
             // on their suspension while they wait.
-            i.constraints = RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
+            body.constraints = RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
         }
         startAnimation.SetTrigger("Go");
         yield return new WaitForSeconds(3f);
-        foreach (Rigidbody i in rigidbodyCar)
+        foreach (Rigidbody body in rigidbodyCar)
         {
-            i.constraints = RigidbodyConstraints.None;
+            body.constraints = RigidbodyConstraints.None;
         }
-        contrSpeed = FindObjectOfType(typeof(RCC_CarControllerV3)) as RCC_CarControllerV3;
+        carController = FindObjectOfType(typeof(RCC_CarControllerV3)) as RCC_CarControllerV3;
         yield return new WaitForSeconds(startTime*0.33f);
         StartTimer.enabled = false;
         IsStarted = true;
@@ -142,11 +142,11 @@ public class UITimeCounter : MonoBehaviour {
     /// or more keep only their first two characters, so 123 becomes "12". A negative single digit
     /// such as -3 is under 10 and yields "0-".
     /// </summary>
-    static string TimeToString(float timeType)
+    static string TimeToString(float time)
     {
-        char[] arr = timeType.ToString().ToCharArray();
+        char[] arr = time.ToString().ToCharArray();
 
-        return (timeType < 10 ? "0" + arr[0] : arr[0] + string.Empty + arr[1]);
+        return (time < 10 ? "0" + arr[0] : arr[0] + string.Empty + arr[1]);
     }
 
     public void ShowFinishText()

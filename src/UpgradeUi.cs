@@ -280,29 +280,29 @@ public class UpgradeUi : MonoBehaviour
             DetailUi[i].Romb.transform.gameObject.SetActive(true);
             DetailUi[i].UpdateTearSprite(_currentTear);
 
-            bool isLeveMax = currentLevel >= _maxDetailLevel;
+            bool isMaxLevel = currentLevel >= _maxDetailLevel;
             // True on the last level of each tier (5, 11, 17 and so on). Here the button changes
             // to the yellow "get next level detail" action with no upgrade time shown.
-            bool isLevePreShared = (currentLevel + 1) % 6 == 0 && currentLevel > 0;
+            bool isLastLevelOfTier = (currentLevel + 1) % 6 == 0 && currentLevel > 0;
 
             DetailUi[i].SetActive(i == _currentChoiseDetailIndex, _activeMarker);
 
             if (i == _currentChoiseDetailIndex)
             {
-                MaxUp.gameObject.SetActive(isLeveMax);
+                MaxUp.gameObject.SetActive(isMaxLevel);
                 TimerPanel.SetActive(isUpgradeRunning);
                 AdvReduceButton.transform.parent.gameObject.SetActive(!QuestSystem.QuestManager.Instance.IsActiveTutorial);
                 // The rewarded-ad button works only while an upgrade is running and an ad is
                 // ready. During the tutorial, its whole container is hidden.
                 AdvReduceButton.interactable = isUpgradeRunning && AdvController.IsReady;
 
-                PanelPurchase.gameObject.SetActive(!isLeveMax && !isUpgradeRunning);
+                PanelPurchase.gameObject.SetActive(!isMaxLevel && !isUpgradeRunning);
 
-                DetailsContainer.SetActive(_currentChoiseDetail.MoneyType == MoneyType.Detail && !isLeveMax && !isUpgradeRunning);
-                MoneyContainer.SetActive(_currentChoiseDetail.MoneyType != MoneyType.Detail && !isLeveMax && !isUpgradeRunning);
+                DetailsContainer.SetActive(_currentChoiseDetail.MoneyType == MoneyType.Detail && !isMaxLevel && !isUpgradeRunning);
+                MoneyContainer.SetActive(_currentChoiseDetail.MoneyType != MoneyType.Detail && !isMaxLevel && !isUpgradeRunning);
 
                 // If detail on max level
-                if (isLeveMax)
+                if (isMaxLevel)
                 {
                     ResetTmpSliders();
                 }
@@ -321,7 +321,7 @@ public class UpgradeUi : MonoBehaviour
                 else                        // Detai upgrade not started
                 {
                     // Changing upgrade buttons
-                    if (isLevePreShared)
+                    if (isLastLevelOfTier)
                     {
                         _upgradeText.text = Localizator.Get("get_next_level_detail");
                         _chosenUpgradeTime.transform.parent.gameObject.SetActive(false);
@@ -563,10 +563,10 @@ public class UpgradeUi : MonoBehaviour
     private void AcceptAction()
     {
         CarData recieveAuto = ProfileData.CurrentCar;
-        Automobile _car = ProfileData.CurrentAuto;
-        if(recieveAuto == null || _car == null || StatsBar == null)
+        Automobile car = ProfileData.CurrentAuto;
+        if(recieveAuto == null || car == null || StatsBar == null)
         {
-            Debug.LogError("Upgrade_UI: " + (recieveAuto == null) + " " + (_car == null) + " " + (StatsBar == null));
+            Debug.LogError("Upgrade_UI: " + (recieveAuto == null) + " " + (car == null) + " " + (StatsBar == null));
             return;
         }
         switch (recieveAuto.RentType)
@@ -582,9 +582,9 @@ public class UpgradeUi : MonoBehaviour
             default:
                 // The lock message appears only when the player is more than one level below the
                 // car's LevelLock.
-                if (ProfileData.Instance.PlayerData.PlayerLevel + 1 < _car.LevelLock)
+                if (ProfileData.Instance.PlayerData.PlayerLevel + 1 < car.LevelLock)
                 {
-                    StatsBar.SetStatus(string.Format(Localizator.Get("level_is_required"), _car.LevelLock), 3);
+                    StatsBar.SetStatus(string.Format(Localizator.Get("level_is_required"), car.LevelLock), 3);
                 }
                 else
                 {

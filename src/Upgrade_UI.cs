@@ -193,7 +193,7 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
             // True on every sixth index (5, 11, 17, ...), the step that moves the part into the
             // next tier. The button then reads as a tier change, turns yellow and hides the
             // upgrade time.
-            bool isTear = (indexLvl + 1) % 6 == 0 && indexLvl > 0;
+            bool isLastLevelOfTier = (indexLvl + 1) % 6 == 0 && indexLvl > 0;
                                    
             detail.setActive(j == currentChoiseDetailIndex, activeMarker);
 
@@ -221,7 +221,7 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
                 }
                 else
                 {
-                    if (isTear)
+                    if (isLastLevelOfTier)
                     {
                         upgradeText.text = Localizator.Get("get_next_level_detail");
                         chosenUpgradeTime.transform.parent.gameObject.SetActive(false);

@@ -45,30 +45,30 @@ public class WeekendOfferContent : MonoBehaviour
         if (offer != null)
         {
             this.offer = offer;
-            foreach (Reward i in offer.rewards)
+            foreach (Reward reward in offer.rewards)
             {
-                switch (i.Type)
+                switch (reward.Type)
                 {
                     case GiftType.Detail:
                         if (valuesFields != null && valuesFields.Length > 2)
                         {
-                            valuesFields[2].text = i.Value.ToString();
+                            valuesFields[2].text = reward.Value.ToString();
                         }
-                        carImage.sprite = i.GetDetailCarIcon();
+                        carImage.sprite = reward.GetDetailCarIcon();
                         break;
                     case GiftType.Money:
-                        if (i.SubIndex == 0)
+                        if (reward.SubIndex == 0)
                         {
                             if (valuesFields != null && valuesFields.Length > 0)
                             {
-                                valuesFields[0].text = i.Value.ToString();
+                                valuesFields[0].text = reward.Value.ToString();
                             }
                         }
                         else
                         {
                             if (valuesFields != null && valuesFields.Length > 1)
                             {
-                                valuesFields[1].text = i.Value.ToString();
+                                valuesFields[1].text = reward.Value.ToString();
                             }
                         }
 
