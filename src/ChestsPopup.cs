@@ -476,7 +476,6 @@ public class ChestsPopup : MonoBehaviour {
 			GameData.Instance.GameDataBase.GenerateChest(chest,3);
 			
 			for (int i=0; i<chest.TakenRewards.Length; i++) {
-				ChestReward reward = chest.TakenRewards[i];
 				myRewards[i].initialize(chest, i, true, this, null, false);
 			}
 
@@ -522,7 +521,6 @@ public class ChestsPopup : MonoBehaviour {
 		GameData.Instance.GameDataBase.GenerateChest(chest, 3);
 		
 		for (int i = 0; i < chest.TakenRewards.Length; i++) {
-			ChestReward reward = chest.TakenRewards[i];
 			myRewards[i].initialize(chest, i, true, this, null, false);
 		}
 		

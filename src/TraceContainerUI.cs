@@ -303,10 +303,6 @@ public class TraceContainerUI : MonoBehaviour
             }
         }
 
-        RectTransform rect = transform.GetChild(0) as RectTransform;
-        // siblingIndex and rect are computed but not used below.
-        var siblingIndex = transform.GetSiblingIndex() % 2;
-
         switch (typegame)
         {
             case TypeGame.DRIFT:

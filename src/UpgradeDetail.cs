@@ -7,7 +7,6 @@ public class UpgradeDetail : Price {
 	public float Accelerate;
 	public float MaxSpeed;
 	public float Suspension;
-	public float mass;
 	public int SecondsBeforeUpgrade;
 
 	/// <summary>

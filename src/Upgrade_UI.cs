@@ -275,7 +275,6 @@ public class Upgrade_UI : MonoBehaviour, IPurchaseble
         var tempAcseler   = currentChoiseDetail.Accelerate;
         var tempMaxSpeed  = currentChoiseDetail.MaxSpeed;
         var tempSuspesion = currentChoiseDetail.Suspension;
-var tempMass      = currentChoiseDetail.mass;
         CoinImage.sprite   = typeMoney == MoneyType.Gold ? BuyManager.Instance.InGameMoney : BuyManager.Instance.PriceMoney;
         PriceText.text     = string.Format("{0:### ### ###}", priceCount);
 
