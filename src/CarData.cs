@@ -8,7 +8,7 @@ using Newtonsoft.Json;
 /// their end times in UTC ticks. Stats and stars add up the levels installed.
 /// </summary>
 public class CarData {
-	const int ReduceMinutes = 30;
+	public const int ReduceMinutes = 30;
 	const int SkipMinutesPerGold = 10;
 
 	public int Id;

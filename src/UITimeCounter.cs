@@ -121,7 +121,7 @@ public class UITimeCounter : MonoBehaviour {
             body.constraints = RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
         }
         startAnimation.SetTrigger("Go");
-        yield return new WaitForSeconds(3f);
+        yield return new WaitForSeconds(startTime);
         foreach (Rigidbody body in rigidbodyCar)
         {
             body.constraints = RigidbodyConstraints.None;

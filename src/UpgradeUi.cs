@@ -133,7 +133,7 @@ public class UpgradeUi : MonoBehaviour
     {
         Instance = this;
         Debug.Log("upgrade_ui awake");
-        ReduceTimeTitle.text = string.Format("-{0} {1}", 30, Localizator.Get("minutes"));
+        ReduceTimeTitle.text = string.Format("-{0} {1}", CarData.ReduceMinutes, Localizator.Get("minutes"));
     }
 
     /// <summary>
@@ -269,7 +269,7 @@ public class UpgradeUi : MonoBehaviour
             // shown with (2+1)*5 = 15 stars.
             _currentTear = GetCurrentTear(currentLevel);
             int uiTear = GetUiTear(_currentTear, currentLevel);
-            int stars = (_currentTear + 1) * 5;
+            int stars = (_currentTear + 1) * TierDeailsNumber;
 
             if (i == _currentChoiseDetailIndex)
             {
